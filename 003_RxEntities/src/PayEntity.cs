@@ -1,0 +1,9 @@
+namespace Rx.Entities
+{
+    public class PayEntity
+    {
+        public CardReceiverDetailsRequest ReceiverDetails { get; set; }
+
+        public ChargeEntity Charge { get; set; }
+    }
+}
