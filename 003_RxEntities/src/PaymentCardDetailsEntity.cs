@@ -11,5 +11,7 @@ namespace Rx.Entities
         public string CardHolderName { get; set; }
         public bool ToSaveCard { get; set; }
         public CardReceiverDetailsRequest ReceiverDetails { get; set; }
+        public string Token { get; set; }
+        public string CardId { get; set; }
     }
 }

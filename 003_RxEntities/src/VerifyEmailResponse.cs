@@ -1,0 +1,6 @@
+namespace Rx.Entities
+{
+    public class VerifyEmailResponse
+    {
+    }
+}
