@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using Microsoft.Extensions.Configuration;
-namespace Jalrono.Data
+namespace Rx.Data
 {
     public class BaseRepository : IDisposable
     {

@@ -79,6 +79,25 @@ namespace Rx.Data
             }
 
         }
+        public StatusEntity UpdateStripeCustomerID(UserCardDetailsEntity userCardDetails)
+        {
+            try
+            {
+                DynamicParameters parameter = new DynamicParameters();
+                parameter.Add("@UserId", userCardDetails.UserId);
+                parameter.Add("@CustomerId", userCardDetails.CustomerId);
+                parameter.Add("@CardId", userCardDetails.CardId);
+                parameter.Add("@Last4", userCardDetails.Last4);
+                parameter.Add("@ExpirationMonth", userCardDetails.ExpirationMonth);
+                parameter.Add("@ExpirationYear", userCardDetails.ExpirationYear);
+                return con.QueryFirst<StatusEntity>("[Payment].[UpdateStripeCustomerID]", parameter, commandType: CommandType.StoredProcedure);
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+
+        }
         /// <summary>
         /// Returns an empty list, never null, when the user has no saved cards.
         /// </summary>

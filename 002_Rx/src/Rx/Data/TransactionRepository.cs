@@ -62,6 +62,24 @@ namespace Rx.Data
             return dashboardSummary;
         }
 
+        public List<ViewMyReceivedCardsResponse> ViewMyReceivedCards(Guid userId)
+        {
+            List<ViewMyReceivedCardsResponse> viewMyReceivedCardsResponse = null;
+            try
+            {
+                var parameter = new DynamicParameters();
+                parameter.Add("@UserID", userId);
+                viewMyReceivedCardsResponse = con.Query<ViewMyReceivedCardsResponse>("[Transaction].[ViewMyReceivedCards]",
+                                                            parameter, null, true,
+                                                            null, CommandType.StoredProcedure).AsList();
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+            return viewMyReceivedCardsResponse;
+        }
+
         public List<ViewSentCardsResponse> ViewSentCards(Guid userId, string emailId)
         {
             List<ViewSentCardsResponse> viewSentCardsResponse = null;

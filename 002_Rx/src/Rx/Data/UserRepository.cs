@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dapper;
 using System.Data;
-using Rx.Entities.Resources;
 using Microsoft.Extensions.Configuration;
 using Rx.Data.Interfaces;
 
@@ -248,6 +247,22 @@ namespace Rx.Data
                 throw ex;
             }
             return status;
+        }
+
+        public List<PaymentCardDetailsEntity> GetSavedCardDetails(Guid UserId)
+        {
+            List<PaymentCardDetailsEntity> list = null;
+            try
+            {
+                var parameters = new DynamicParameters();
+                parameters.Add("@UserId", UserId);
+                list = con.Query<PaymentCardDetailsEntity>("[Users].[GetSavedCardDetails]", parameters, null, true, null, CommandType.StoredProcedure).ToList();
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+            return list;
         }
 
         public ReSendMailResponse ReSendMail(string EmailID)

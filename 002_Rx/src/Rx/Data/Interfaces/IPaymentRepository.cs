@@ -13,6 +13,8 @@ namespace Rx.Data.Interfaces
 
         StatusEntity InsertPaymentLog (PaymentLogEntity payment);
 
+        StatusEntity UpdateStripeCustomerID(UserCardDetailsEntity userCardDetails);
+
         List<CardListEntity> GetSavedCardDetails(Guid UserId);
 
         StatusEntity DeleteSavedCard(string customerId, Guid userId);

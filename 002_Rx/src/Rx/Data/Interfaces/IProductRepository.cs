@@ -1,5 +1,4 @@
 using Rx.Entities;
-using Rx.Entities.Resources;
 using System;
 using System.Collections.Generic;
 using static Rx.Entities.ProductEntity;
@@ -11,7 +10,7 @@ namespace Rx.Data.Interfaces
     /// </summary>
     public interface IProductRepository
     {
-        List<GetProductListResponse> GetProductList(Guid categoryId, Guid excludeProductID, string Platform);
+        List<GetProductListResponse> GetProductList(Guid categoryId, Guid excludeProductID, string Platform = null);
         /// <summary>
         /// Only the bulk add returns the typed StatusEntity&lt;AddProduct&gt;; the others return
         /// the plain StatusEntity.

@@ -11,6 +11,7 @@ namespace Rx.Data.Interfaces
     {
         List<ViewMyWalletResponse> ViewMyWallet(Guid userId, string emailId);
         DashboardSummary ViewDashboardSummary(Guid userId, string emailId);
+        List<ViewMyReceivedCardsResponse> ViewMyReceivedCards(Guid userId);
         List<ViewSentCardsResponse> ViewSentCards(Guid userId, string emailId);
         List<ViewReceivedCardsResponse> ViewReceivedCards(Guid userId, string emailId);
         List<MyWalletActiveResponse> MyWalletActive(Guid userId, string EmailID);

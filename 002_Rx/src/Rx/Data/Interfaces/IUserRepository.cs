@@ -22,6 +22,7 @@ namespace Rx.Data.Interfaces
         StatusEntity VerificationMailID(string EmailTempKey);
         StatusEntity ProfileImage(string ImageName, Guid UserId);
         StatusEntity InsertCardReceiverDetails(CardReceiverDetailsRequest details);
+        List<PaymentCardDetailsEntity> GetSavedCardDetails(Guid UserId);
         ReSendMailResponse ReSendMail(string EmailID);
         /// <summary>
         /// ForgotPassword returns the e-mail verification result and does not change the password
