@@ -35,7 +35,7 @@ namespace Rx.API.Controllers
             string appBaseUrl = MyHttpContext.AppBaseUrl;
             try
             {
-                pharmacyEntity = await _pharmacyRepository.GetPharmacyList();
+                pharmacyEntity = _pharmacyRepository.GetPharmacyList();
                 foreach (PharmacyEntity data in pharmacyEntity)
                 {
                     data.Logo = Path.Combine(appBaseUrl, _configuration.GetValue<string>("Images:PharmacyImageFolder")) + "\\" + data.Logo;

@@ -49,9 +49,7 @@ namespace Rx.API.Controllers
             }
             catch (Exception ex)
             {
-                // Logs under the name "PharmacyController" although this is ProductController, so
-                // log searches must use that name.
-                SerilogLogging.LogException("PharmacyController", "GetProductList", ex);
+                SerilogLogging.LogException("ProductController", "GetProductList", ex);
                 // "throw ex" resets the stack trace to this line.
                 throw ex;
             }
