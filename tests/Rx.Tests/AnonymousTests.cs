@@ -1,15 +1,14 @@
 using System.Net;
 using System.Threading.Tasks;
-using Microsoft.AspNetCore.Mvc.Testing;
 using Xunit;
 
 namespace Rx.Tests
 {
-    public class AnonymousTests : IClassFixture<WebApplicationFactory<Program>>
+    public class AnonymousTests : IClassFixture<Api>
     {
-        private readonly WebApplicationFactory<Program> api;
+        private readonly Api api;
 
-        public AnonymousTests(WebApplicationFactory<Program> api)
+        public AnonymousTests(Api api)
         {
             this.api = api;
         }
