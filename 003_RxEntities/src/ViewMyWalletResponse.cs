@@ -1,14 +1,9 @@
 namespace Rx.Entities
 {
-    using System;
-
-    public class ViewMyWalletResponse
+    /// <summary>
+    /// The wallet has the same rows as the received cards: one per user and pharmacy.
+    /// </summary>
+    public class ViewMyWalletResponse : ViewMyReceivedCardsResponse
     {
-        public Guid UserID { get; set; }
-        public Guid PharmacyID { get; set; }
-        public string PharmacyName { get; set; }
-        public int TotalPrice { get; set; }
-        public string PharmacyLogo { get; set; }
-        public string PharmacyLogoPath { get; set; }
     }
 }
