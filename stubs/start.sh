@@ -36,11 +36,11 @@ for sql in "$root"/002_Rx/Database/*.sql; do
   [ -e "$sql" ] && "${psql[@]}" -d rx -f "$sql" >/dev/null
 done
 
-# SQL Server stand-in
+# SQL Server stand-in; unpooled, so that a database recreated under it is no trouble
 if ! answers $sql_port; then
   dotnet build "$stubs/SqlServer/SqlServer.csproj" -o "$run/sqlserver" -v quiet -nologo >/dev/null
   nohup dotnet "$run/sqlserver/SqlServer.dll" $sql_port \
-    "Host=127.0.0.1;Port=$pg_port;Username=postgres;Database=rx" >"$run/sqlserver.log" 2>&1 &
+    "Host=127.0.0.1;Port=$pg_port;Username=postgres;Database=rx;Pooling=false" >"$run/sqlserver.log" 2>&1 &
 fi
 wait_for "The SQL Server stand-in" $sql_port "$run/sqlserver.log"
 
