@@ -47,7 +47,7 @@ namespace Rx.Tests
         public static string[] MailsTo(string emailId)
         {
             return Directory.GetFiles(MailFolder).Select(File.ReadAllText)
-                .Where(mail => mail.Contains("To: " + emailId))
+                .Where(mail => mail.Contains("To: " + emailId, StringComparison.OrdinalIgnoreCase))
                 .Select(mail => Regex.Replace(mail, "=\r?\n", "").Replace("=3D", "="))
                 .ToArray();
         }
