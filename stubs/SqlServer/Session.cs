@@ -154,11 +154,11 @@ namespace SqlServer
             var w = new TokenWriter();
             try
             {
-                var function = string.Join(".", procedure.Split('.').Select(part => part.Trim('[', ']')));
-                if (!names.Append(function.Replace(".", "")).All(Identifier.IsMatch))
-                    throw new NotSupportedException($"{procedure} is not a stored-procedure name this stand-in can pass on");
+                var parts = procedure.Split('.').Select(part => part.Trim('[', ']')).ToArray();
+                if (!parts.Concat(names).All(Identifier.IsMatch))
+                    throw new NotSupportedException($"{procedure} is not a stored-procedure call this stand-in can pass on");
                 var arguments = names.Select((name, i) => $"{name} => ${i + 1}");
-                Rows(w, $"select * from {function}({string.Join(", ", arguments)})", values);
+                Rows(w, $"select * from {string.Join(".", parts)}({string.Join(", ", arguments)})", values);
             }
             catch (Exception ex) when (ex is NpgsqlException || ex is NotSupportedException)
             {
