@@ -90,10 +90,11 @@ namespace SqlServer
         {
             if (type == typeof(string))
             {
-                if (value == null)
+                var text = value == null ? null : Encoding.Unicode.GetBytes((string)value);
+                if (text == null)
                     w.U16(0xFFFF);
                 else
-                    w.U16(Encoding.Unicode.GetByteCount((string)value)).Bytes(Encoding.Unicode.GetBytes((string)value));
+                    w.U16(text.Length).Bytes(text);
             }
             else if (value == null)
                 w.U8(0);
