@@ -7,11 +7,9 @@ namespace Stripe
 {
     public static class StripeConfiguration
     {
-        private static string key;
-
+        // No call goes out, so the key is not needed.
         public static void SetApiKey(string apiKey)
         {
-            key = apiKey;
         }
     }
 
