@@ -1,8 +1,10 @@
+using System.IO;
 using System.Text;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.FileProviders;
 using Microsoft.IdentityModel.Tokens;
 using Rx.API.Helper;
 using Rx.API.Middleware;
@@ -36,6 +38,10 @@ builder.Services.AddControllers();
 
 var app = builder.Build();
 MyHttpContext.Configure(app.Services.GetRequiredService<IHttpContextAccessor>());
+var profileImages = Directory.CreateDirectory(Path.Combine(app.Environment.ContentRootPath, "ProfileImages"));
+var pharmacyImages = builder.Configuration["Images:PharmacyImageFolder"];
+app.UseStaticFiles(new StaticFileOptions { FileProvider = new PhysicalFileProvider(profileImages.FullName), RequestPath = "/" + builder.Configuration["Images:ProfileImageFolder"] });
+app.UseStaticFiles(new StaticFileOptions { FileProvider = new PhysicalFileProvider(Path.Combine(app.Environment.ContentRootPath, pharmacyImages)), RequestPath = "/" + pharmacyImages });
 app.UseAuthentication();
 app.UseAuthorization();
 app.MapControllers();

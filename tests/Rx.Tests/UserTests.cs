@@ -97,6 +97,7 @@ namespace Rx.Tests
             try
             {
                 Assert.Equal(image, File.ReadAllBytes(file));
+                Assert.Equal(image, await client.GetByteArrayAsync(status.Message.Replace('\\', '/')));
                 Assert.Equal(status.Message, (await client.GetFromJsonAsync<UserEntity>("api/User/GetUserByUserId")).ProfileImage);
             }
             finally
