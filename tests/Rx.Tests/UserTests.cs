@@ -107,5 +107,28 @@ namespace Rx.Tests
                     Directory.Delete(Path.GetDirectoryName(file));
             }
         }
+
+        [Fact]
+        public async Task ProfileImagesUploadedTogetherByTwoUsersStayApart()
+        {
+            var clients = new[] { (await api.SignedIn()).Client, (await api.SignedIn()).Client };
+            var images = new[] { new byte[] { 0xFF, 0xD8, 1 }, new byte[] { 0xFF, 0xD8, 2 } };
+
+            var uploads = await Task.WhenAll(clients.Select((client, i) => client.PostAsync("api/User/ProfileImage", new MultipartFormDataContent { { new ByteArrayContent(images[i]), "file", "me.jpg" } })));
+            var urls = await Task.WhenAll(uploads.Select(async upload => (await upload.Content.ReadFromJsonAsync<StatusEntity>()).Message.Replace('\\', '/')));
+
+            try
+            {
+                Assert.NotEqual(urls[0], urls[1]);
+                Assert.Equal(images[0], await clients[0].GetByteArrayAsync(urls[0]));
+                Assert.Equal(images[1], await clients[1].GetByteArrayAsync(urls[1]));
+            }
+            finally
+            {
+                var folder = Path.Combine(api.Services.GetRequiredService<IWebHostEnvironment>().ContentRootPath, "ProfileImages");
+                foreach (var url in urls)
+                    File.Delete(Path.Combine(folder, url.Split('/').Last()));
+            }
+        }
     }
 }

@@ -240,7 +240,7 @@ namespace Rx.API.Controllers
 
                 if (file.Length > 0)
                 {
-                    var ProfileImageName = "IMG" + DateTime.Now.Day + DateTime.Now.Month + DateTime.Now.Year + DateTime.Now.Hour + DateTime.Now.Minute + DateTime.Now.Second + ".jpg";
+                    var ProfileImageName = "IMG" + UserID + DateTime.Now.ToString("ddMMyyyyHHmmss") + ".jpg";
                     var filePath = Path.Combine(newPath, ProfileImageName);
 
 
