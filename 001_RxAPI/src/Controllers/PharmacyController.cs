@@ -60,7 +60,7 @@ namespace Rx.API.Controllers
             }
             catch (Exception ex)
             {
-                return ex.Message;
+                throw ex;
             }
         }
 

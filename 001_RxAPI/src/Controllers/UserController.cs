@@ -155,7 +155,7 @@ namespace Rx.API.Controllers
             try
             {
                 NetworkCredential loginInfo = new NetworkCredential(req.FromMail, req.MailPwd);
-                MailMessage msg = new MailMessage();
+                using MailMessage msg = new MailMessage();
 
                 msg.From = new MailAddress(req.FromMail, req.DisplayNameForVerify);
 
@@ -175,7 +175,7 @@ namespace Rx.API.Controllers
                     msg.Body = ReplaceTemplate("{memberNumber}", refLink, returnValue);
                 }
 
-                SmtpClient smtpClient = new SmtpClient
+                using SmtpClient smtpClient = new SmtpClient
                 {
                     Host = req.SmtpHost, // smtp server address here,
                     Port = Convert.ToInt32(req.SmtpPort),
@@ -191,6 +191,7 @@ namespace Rx.API.Controllers
             catch (SmtpException ex)
             {
                 SerilogLogging.LogException("UserController", "SendMail", ex);
+                throw ex;
             }
             return mailSent;
         }
