@@ -5,6 +5,7 @@ using Jalrono.Entities;
 using System;
 using System.Data;
 using System.Linq;
+using System.Security.Cryptography;
 
 namespace Jalrono.Data
 {
@@ -85,7 +86,7 @@ namespace Jalrono.Data
                                    commandType: CommandType.StoredProcedure).FirstOrDefault();
 
                 if (response != null)
-                    response.PIN = (response.CardNumber.Substring(0, 2) + response.CardNumber.Substring(response.CardNumber.Length - 2, 2));
+                    response.PIN = RandomNumberGenerator.GetInt32(10000).ToString("D4");
 
             }
             catch (Exception ex)

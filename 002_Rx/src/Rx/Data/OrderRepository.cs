@@ -181,7 +181,7 @@ namespace Rx.Data
                     {
                         products.Add(new Product { ProductName = prod.ProductName, subproductId = prod.SubProductID, productId = prod.ProductID, PurchaseOrderID = prod.PurchaseOrderID, UnitPrice = prod.UnitPrice, Quantity = prod.Quantity, TotalAmount = prod.TotalAmount, ProductLogo = prod.ProductLogo, LogoPath = "" });
                     }
-                    retorders.Add(new AllOrderResponse { OrderID = item.OrderID, Status = item.Status, CompanyName = item.CompanyName, TotalAmount = item.TotalAmount, PurchaseOrderID = item.PurchaseOrderID, InvoiceNumber = item.InvoiceNumber, CompanyID = item.CompanyID, OrderDate = item.OrderDate, product = products, FirstName = item.FirstName, LastName = item.LastName, EmailID = item.EmailID, TotalOrder = item.TotalOrder, AdminFee = item.AdminFee, GrandTotal = item.TotalOrder - item.AdminFee });
+                    retorders.Add(new AllOrderResponse { OrderID = item.OrderID, Status = item.Status, CompanyName = item.CompanyName, TotalAmount = item.TotalAmount, PurchaseOrderID = item.PurchaseOrderID, InvoiceNumber = item.InvoiceNumber, CompanyID = item.CompanyID, OrderDate = item.OrderDate, product = products, FirstName = item.FirstName, LastName = item.LastName, EmailID = item.EmailID, TotalOrder = item.TotalOrder, AdminFee = item.AdminFee, GrandTotal = item.TotalOrder + item.AdminFee });
                 }
 
 
