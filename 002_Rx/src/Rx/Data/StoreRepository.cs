@@ -137,8 +137,7 @@ namespace Rx.Data
                 param.Add("@StoreDetailID", storeid);
                 responseList = con.Query<StoreEntity.GetAllStoreDetailsResponse>("[Organisation].[GetAllStoreLocationDetailsByStoreID]", param, null, true, null, CommandType.StoredProcedure).AsList();
                 // Same flattening as GetAllStoreLocation: rows sharing a StoreDetailID become one
-                // store with its banners gathered into Bannerlist. StoreIsActive is not copied
-                // here.
+                // store with its banners gathered into Bannerlist.
                 foreach (var item in responseList.GroupBy(x => new { x.StoreDetailID }).Select(x => new StoreEntity.GetAllStoreDetailsResponse
                 {
                     StoreDetailID = x.Key.StoreDetailID,
@@ -153,19 +152,18 @@ namespace Rx.Data
                     Latitude = x.First().Latitude,
                     Longitude = x.First().Longitude,
                     CreatedDate = x.First().CreatedDate,
-
+                    StoreIsActive = x.First().StoreIsActive,
                 }).ToList())
                 {
                     var getStoreTypeid = responseList.Where(x => x.StoreDetailID == item.StoreDetailID).ToList();
                     SubresponseList = new List<StoreEntity.GetBannerListResponse>();
                     foreach (var subitem in getStoreTypeid)
                     {
-                        // Banner entries here carry only the two IDs; BannerIsActive is not
-                        // copied.
                         SubresponseList.Add(new StoreEntity.GetBannerListResponse
                         {
                             BannerID = subitem.BannerID,
                             BannerDetailID = subitem.BannerDetailID,
+                            BannerIsActive = subitem.BannerIsActive
                         });
                     }
                     responseAllDetailsList.Add(new StoreEntity.GetAllStoreDetailsResponse
@@ -182,6 +180,7 @@ namespace Rx.Data
                         Latitude = item.Latitude,
                         Longitude = item.Longitude,
                         CreatedDate = item.CreatedDate,
+                        StoreIsActive = item.StoreIsActive,
                         Bannerlist = SubresponseList
                     });
 
