@@ -60,6 +60,8 @@ namespace Jalrono.Data
                     response = con.Query<StatusEntity>("[Organisation].[MapEmployeeToGroup]",
                                              paraList,
                                              commandType: CommandType.StoredProcedure).FirstOrDefault();
+                    if (!response.Success)
+                        break;
                     firstTime++;
                 }
 

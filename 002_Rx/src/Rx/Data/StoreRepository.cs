@@ -241,8 +241,9 @@ namespace Rx.Data
         }
 
         /// <summary>
-        /// Links each banner to the store, making one procedure call per banner. Only the status of
-        /// the last call is returned; an empty list returns the initial (false, "") status.
+        /// Links each banner to the store, making one procedure call per banner. The first failed
+        /// status stops the loop and is returned, else the last one; an empty list returns the
+        /// initial (false, "") status.
         /// </summary>
         private StatusEntity MapBannerTable(List<StoreEntity.GetBannerListResponse> Bannerlist, Guid StoreDetailID, Guid UserID)
         {
@@ -259,6 +260,8 @@ namespace Rx.Data
                     param.Add("@StoreDetailID", StoreDetailID);
                     param.Add("@BannerID", item.BannerID);
                     status = con.Query<StatusEntity>("[Organisation].[InsertBannerDetails]", param, null, true, null, CommandType.StoredProcedure).FirstOrDefault();
+                    if (!status.Success)
+                        break;
                 }
 
             }
@@ -321,7 +324,8 @@ namespace Rx.Data
         }
         /// <summary>
         /// Updates each banner row for the store, including its active flag, with one procedure
-        /// call per banner. The status of the last call is the one returned.
+        /// call per banner. The first failed status stops the loop and is returned, else the last
+        /// one.
         /// </summary>
         private StatusEntity EditMapBannerTable(List<StoreEntity.GetBannerListResponse> BannerList, Guid StoreDetailID, Guid UserID)
         {
@@ -339,6 +343,8 @@ namespace Rx.Data
                     param.Add("@BannerDetailID", item.BannerDetailID);
                     param.Add("@IsActive", item.BannerIsActive);
                     status = con.Query<StatusEntity>("[Organisation].[EditBannerDetails]", param, null, true, null, CommandType.StoredProcedure).FirstOrDefault();
+                    if (!status.Success)
+                        break;
                 }
 
             }
