@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts the stand-ins that the API and its tests need on this machine, and waits until each
 # answers: PostgreSQL 15 (its own data directory, run as user postgres) with the database
-# recreated from 002_Rx/Database/*.sql, the SQL Server stand-in (stubs/SqlServer) in front of it,
+# recreated from Rx.Data/Database/*.sql, the SQL Server stand-in (stubs/SqlServer) in front of it,
 # and Debian's aiosmtpd with STARTTLS on a self-signed certificate for localhost that this machine
 # trusts, keeping every mail it receives in $RX_STANDINS/mail/new. Run again, it restarts nothing
 # that answers and reloads the database. Must run as root.
@@ -32,7 +32,7 @@ wait_for PostgreSQL $pg_port "$run/pgdata/server.log"
 export PGOPTIONS="-c client_min_messages=warning"
 psql=(psql -h 127.0.0.1 -p $pg_port -U postgres -v ON_ERROR_STOP=1 -q)
 "${psql[@]}" -d postgres -c "drop database if exists rx with (force)" -c "create database rx"
-for sql in "$root"/002_Rx/Database/*.sql; do
+for sql in "$root"/Rx.Data/Database/*.sql; do
   [ -e "$sql" ] && "${psql[@]}" -d rx -f "$sql" >/dev/null
 done
 

@@ -37,7 +37,7 @@ namespace SignIn
                 Console.Error.WriteLine("usage: SignIn <user id> <e-mail> [appsettings.json]");
                 return 2;
             }
-            var settings = args.Length > 2 ? args[2] : Path.Combine("001_RxAPI", "appsettings.json");
+            var settings = args.Length > 2 ? args[2] : Path.Combine("Rx.API", "appsettings.json");
             using var json = JsonDocument.Parse(File.ReadAllText(settings));
             var secret = json.RootElement.GetProperty("AppSettings").GetProperty("Secret").GetString();
             Console.WriteLine(Issue(secret, Guid.Parse(args[0]), args[1]));
