@@ -25,9 +25,9 @@ namespace Rx.API.Controllers
         private readonly IProductRepository _productRepository;
         private readonly IConfiguration _configuration;
 
-        public ProductController(IProductRepository pharmacyRepository, IConfiguration configuration)
+        public ProductController(IProductRepository productRepository, IConfiguration configuration)
         {
-            _productRepository = pharmacyRepository;
+            _productRepository = productRepository;
             this._configuration = configuration;
         }
         #region Home
