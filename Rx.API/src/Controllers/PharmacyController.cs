@@ -56,7 +56,7 @@ namespace Rx.API.Controllers
             try
             {
                 string appBaseUrl = MyHttpContext.AppBaseUrl;
-                return Path.Combine(appBaseUrl, _configuration.GetValue<string>("Images:PharmacyImageFolder")) + "\\" + Convert.ToString("Walmart.png");
+                return Path.Combine(appBaseUrl, _configuration.GetValue<string>("Images:PharmacyImageFolder")) + "\\" + "Walmart.png";
             }
             catch (Exception ex)
             {

@@ -178,7 +178,7 @@ namespace Rx.API.Controllers
                 using SmtpClient smtpClient = new SmtpClient
                 {
                     Host = req.SmtpHost, // smtp server address here,
-                    Port = Convert.ToInt32(req.SmtpPort),
+                    Port = req.SmtpPort,
                     UseDefaultCredentials = false,
                     EnableSsl = true,
                     Credentials = loginInfo
