@@ -99,8 +99,7 @@ namespace Rx.API.Controllers
             {
                 var service = new StripeChargeService();
                 options.Amount = (options.Amount * 100); // convert dollar to cents
-                StripeCharge result = service.Create(options);
-                return result;
+                return service.Create(options);
             }
             catch (Exception ex)
             {

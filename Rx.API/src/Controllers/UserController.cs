@@ -55,7 +55,6 @@ namespace Rx.API.Controllers
                 {
                     //Send verification mail
                     var req = new SendVerificationMailReq();
-                    var refLink = string.Empty;
 
                     req.UserID = res.UserID;
                     req.ToEmailID = res.EmailID;
@@ -113,8 +112,7 @@ namespace Rx.API.Controllers
             var appBaseUrl = MyHttpContext.AppBaseUrl;
             try
             {
-                var UserID = UserId;
-                res = _userRepository.GetUserByUserId(UserID);
+                res = _userRepository.GetUserByUserId(UserId);
                 res.ProfileImage = Path.Combine(appBaseUrl, _configuration.GetValue<string>("Images:ProfileImageFolder")) + "\\" + res.ProfileImage;
             }
             catch (Exception ex)
@@ -131,8 +129,7 @@ namespace Rx.API.Controllers
             StatusEntity res = null;
             try
             {
-                var UserID = UserId;
-                user.Id = UserID;
+                user.Id = UserId;
                 res = _userRepository.UpdateUserByUserId(user);
             }
             catch (Exception ex)
@@ -162,17 +159,11 @@ namespace Rx.API.Controllers
                 //To Adresss
                 msg.To.Add(req.ToEmailID);
 
-                System.Text.StringBuilder sb = new System.Text.StringBuilder();
                 msg.Subject = req.Subject;
-
-                string returnValue = string.Empty;
-                string refLink = req.VerifyMailLink;
 
                 using (StreamReader reader = new StreamReader(req.MailTempPath))
                 {
-                    returnValue = reader.ReadToEnd();
-
-                    msg.Body = ReplaceTemplate("{memberNumber}", refLink, returnValue);
+                    msg.Body = ReplaceTemplate("{memberNumber}", req.VerifyMailLink, reader.ReadToEnd());
                 }
 
                 using SmtpClient smtpClient = new SmtpClient
@@ -199,9 +190,7 @@ namespace Rx.API.Controllers
 
         public static string ReplaceTemplate(string key, string value, string template)
         {
-            string replacedString = string.Empty;
-            replacedString = template.Replace(key, value);
-            return replacedString;
+            return template.Replace(key, value);
         }
 
         [HttpGet("VerificationMailID")]
@@ -310,7 +299,6 @@ namespace Rx.API.Controllers
         [HttpGet("GetCardList")]
         public async Task<List<PaymentCardDetailsEntity>> GetSavedCardDetails()
         {
-            List<PaymentCardDetailsEntity> responselist = new List<PaymentCardDetailsEntity>();
             try
             {
                 return _userRepository.GetSavedCardDetails(UserId);                
