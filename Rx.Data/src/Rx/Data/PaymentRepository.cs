@@ -28,7 +28,6 @@ namespace Rx.Data
         {
             try
             {
-                StatusEntity status = new StatusEntity(false, "");
                 DynamicParameters parameter = new DynamicParameters();
                 parameter.Add("@UserId", userId);
                 parameter.Add("@CustomerId", userDetails.Charge.CustomerId);
@@ -56,7 +55,6 @@ namespace Rx.Data
         {
             try
             {
-                StatusEntity status = new StatusEntity(false, "");
                 DynamicParameters parameter = new DynamicParameters();
                 parameter.Add("@UserId", payment.UserId);
                 parameter.Add("@Status", payment.Status);
@@ -103,14 +101,12 @@ namespace Rx.Data
         /// </summary>
         public List<CardListEntity> GetSavedCardDetails(Guid UserId)
         {
-            var data = new List<CardListEntity>();
             try
             {
                 var parameter = new DynamicParameters();
                 parameter.Add("@UserId", UserId);
                 IEnumerable<CardListEntity> list = con.Query<CardListEntity>("[Users].[GetSavedCardDetails]", parameter, commandType: CommandType.StoredProcedure);
-                data = list.ToList();
-                return data;
+                return list.ToList();
             }
             catch (Exception ex)
             {
@@ -125,7 +121,6 @@ namespace Rx.Data
         {
             try
             {
-                StatusEntity status = new StatusEntity(false, "");
                 DynamicParameters parameter = new DynamicParameters();
                 parameter.Add("@UserId", userId);
                 parameter.Add("@customerId", customerId);

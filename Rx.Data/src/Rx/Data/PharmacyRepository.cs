@@ -20,8 +20,6 @@ namespace Rx.Data
         }
         public List<PharmacyEntity> GetPharmacyList()
         {
-            var pharmacyList = new List<PharmacyEntity>();
-            var parameter = new DynamicParameters();
             IEnumerable<PharmacyEntity> list=con.Query<PharmacyEntity>("[Product].[GetPharmacyList]", commandType: CommandType.StoredProcedure);
             return list.ToList();
         }
@@ -30,7 +28,6 @@ namespace Rx.Data
         /// </summary>
         public PharmacyEntity GetPharmacy()
         {
-            var parameter = new DynamicParameters();
             IEnumerable<PharmacyEntity> pharmacyList = con.Query<PharmacyEntity>("[Product].[GetPharmacyList]", commandType: CommandType.StoredProcedure);
             return pharmacyList.FirstOrDefault();
         }

@@ -69,7 +69,6 @@ namespace Rx.Data
         /// </summary>
         public StatusEntity<ProductEntity.AddProduct> AddMultipleProducts(List<ProductEntity.AddProduct> requestList)
         {
-            StatusEntity status = new StatusEntity(false, "");
             StatusEntity<ProductEntity.AddProduct> statusEntity = new StatusEntity<ProductEntity.AddProduct>(false, "", null);
             List<ProductEntity.AddProduct> productErrorList = new List<ProductEntity.AddProduct>();
             try
@@ -110,7 +109,6 @@ namespace Rx.Data
         /// </summary>
         public StatusEntity EditOrDeleteProduct(ProductEntity.EditOrDeleteProductRequest request)
         {
-            StatusEntity statusEntity = new StatusEntity(false, "");
             try
             {
                 var parameter = new DynamicParameters();
@@ -141,8 +139,7 @@ namespace Rx.Data
             {
                 var parameter = new DynamicParameters();
                 parameter.Add("@ProductID", ProductID);
-                List<ProductEntity.GetSubProductListResponse> list = con.Query<ProductEntity.GetSubProductListResponse>("[Product].[GetSubProduct]", parameter, commandType: CommandType.StoredProcedure).ToList();
-                return list;
+                return con.Query<ProductEntity.GetSubProductListResponse>("[Product].[GetSubProduct]", parameter, commandType: CommandType.StoredProcedure).ToList();
             }
             catch (Exception ex)
             {
@@ -186,7 +183,6 @@ namespace Rx.Data
         /// </summary>
         public StatusEntity EditSubProduct(ProductEntity.EditSubProductRequest request)
         {
-            StatusEntity statusEntity = new StatusEntity(false, "");
             try
             {
                 var parameter = new DynamicParameters();

@@ -208,7 +208,6 @@ namespace Rx.Data
             // The response is created up front so the caller always gets an object, even when both
             // queries return nothing.
             ActiveTransactionDetailResponse activeTransactionDetailResponse = new ActiveTransactionDetailResponse();
-            GetProductDetailsResponse activeTransactionProductDetailResponse = activeTransactionDetailResponse.ProductDetails;
             try
             {
                 var parameter = new DynamicParameters();
@@ -240,7 +239,6 @@ namespace Rx.Data
         public UsedTransactionDetailResponse ViewUsedTransactionDetail(TransactionDetailRequest transactionDetailRequest)
         {
             UsedTransactionDetailResponse usedTransactionDetailResponse = new UsedTransactionDetailResponse();
-            GetProductDetailsResponse usedTransactionProductDetailResponse = usedTransactionDetailResponse.ProductDetails;
             try
             {
                 var parameter = new DynamicParameters();
